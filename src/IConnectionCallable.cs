@@ -1,0 +1,5 @@
+public interface IConnectionCallable
+{
+	void OnConnectionSucceded ();
+	void OnConnectionFailed ();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpiderHealth : MonoBehaviour
+{
+	public int currentHealth = 100;
+}
