@@ -275,6 +275,8 @@ public class GameManager : MonoBehaviour
 
     public void OpenNextLevel()
     {
+        // The win panel froze play, and Time.timeScale survives scene loads.
+        Time.timeScale = 1;
         SelectLevel.current.LoadNextScene();
     }
 
