@@ -29,6 +29,9 @@ namespace UnityEngine
         static bool building;
         internal static int activeScene;
 
+        /// <summary>Every object of the world, scene and DontDestroyOnLoad, but no prefab.</summary>
+        public static IEnumerable<GameObject> Objects => objects;
+
         /// <summary>Set by Application.Quit: the run has ended.</summary>
         public static bool quit { get; internal set; }
 
