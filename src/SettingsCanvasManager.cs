@@ -20,7 +20,7 @@ public class SettingsCanvasManager : MonoBehaviour {
 	public void OnGyroSwitchChanged (){
 		Debug.Log ("gyro  "+gyroSwitch.isOn);
 		GameSysInfo.current.ChangeAcclerometerStatus (gyroSwitch.isOn);
-		SetMobileStick (gyroSwitch.isOn);
+		SetMobileStick (GameSysInfo.current.IsAccelerometerActivated ());
 	}
 
 	private void SetMobileStick(bool enablement){
