@@ -78,6 +78,8 @@ public class GameManager : MonoBehaviour
     void Start()
     {
         SelectLevel.current.HideLoadingBar();
+        // The level menu and the win panel freeze play, and Time.timeScale survives scene loads.
+        Time.timeScale = 1;
             isGameOver = false;
             // -1 means no medal has been earned yet. Only saved indexes up to 6 are shown on the
             // HUD.
@@ -275,8 +277,6 @@ public class GameManager : MonoBehaviour
 
     public void OpenNextLevel()
     {
-        // The win panel froze play, and Time.timeScale survives scene loads.
-        Time.timeScale = 1;
         SelectLevel.current.LoadNextScene();
     }
 

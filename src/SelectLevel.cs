@@ -43,8 +43,6 @@ public class SelectLevel : MonoBehaviour {
 
     public void Select(int level)
     {
-        // The level menu opened from a game froze play, and Time.timeScale survives scene loads.
-        Time.timeScale = 1;
         levelObjs.SetActive(false);
         loadingObjs.SetActive(true);
         StartCoroutine(AsyncLoad(level));
