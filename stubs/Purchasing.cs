@@ -37,14 +37,21 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        public string id { get; internal set; }
-        public string storeSpecificId { get; internal set; }
-        public ProductType type { get; internal set; }
+        public ProductDefinition(string id, ProductType type)
+        {
+            this.id = storeSpecificId = id;
+            this.type = type;
+        }
+
+        public string id { get; }
+        public string storeSpecificId { get; }
+        public ProductType type { get; }
     }
 
     public class Product
     {
-        public ProductDefinition definition { get; internal set; }
+        public Product(ProductDefinition definition) => this.definition = definition;
+        public ProductDefinition definition { get; }
         public bool availableToPurchase { get; internal set; }
     }
 
@@ -75,11 +82,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            store.products.all.Add(new Product
-            {
-                definition = new ProductDefinition { id = id, storeSpecificId = id, type = type },
-                availableToPurchase = true
-            });
+            store.products.all.Add(new Product(new ProductDefinition(id, type)) { availableToPurchase = true });
             return this;
         }
     }
