@@ -207,7 +207,7 @@ public class GameManager : MonoBehaviour
             }
             else if (maxScore < playerScore)
             {
-                SetMaxScoreText(maxScore);
+                SetMaxScoreText(playerScore);
                 PlayerPrefs.SetInt("max_score", playerScore);
             }
             else{
@@ -216,7 +216,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            SetMaxScoreText(maxScore);
+            SetMaxScoreText(playerScore);
             PlayerPrefs.SetInt("max_score", playerScore);
         }
         PlayerPrefs.Save();

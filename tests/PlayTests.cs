@@ -56,7 +56,7 @@ public class PlayTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Get<Camera>("Camera1").enabled);
         Assert.Equal("Score :300", Get<Text>("CurrentScoreText").text);
-        Assert.Equal("Max Score :0", Get<Text>("MaxScoreText").text);
+        Assert.Equal("Max Score :300", Get<Text>("MaxScoreText").text);
         Assert.Equal(300, PlayerPrefs.GetInt("max_score"));
         Assert.Equal("Bronze", Get<Text>("MedalText").text);
         Assert.Equal("Medal1", Get<Image>("MedalImage").sprite.name);
@@ -80,7 +80,7 @@ public class PlayTests : GameTest
 
     [Theory]
     [InlineData(500, 300, "Max Score :500", 500)]
-    [InlineData(300, 500, "Max Score :300", 500)]
+    [InlineData(300, 500, "Max Score :500", 500)]
     [InlineData(400, 400, "Max Score :400", 400)]
     public void TheMaxScoreIsKeptOrRaised(int maxScore, int score, string shown, int kept)
     {
