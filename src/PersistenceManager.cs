@@ -49,7 +49,17 @@ public class PersistenceManager
         BinaryFormatter bf = new BinaryFormatter();
         // File.Create overwrites any existing file.
         FileStream file = File.Create(FILE_PATH);
-        bf.Serialize(file, collection);
+        try
+        {
+            bf.Serialize(file, collection);
+        }
+        catch
+        {
+            // A partly written file would make every later Load throw.
+            file.Close();
+            File.Delete(FILE_PATH);
+            throw;
+        }
         file.Close();
     }
 
@@ -61,10 +71,11 @@ public class PersistenceManager
         if (File.Exists(FILE_PATH))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(FILE_PATH, FileMode.Open);
-            ScoreCollection collection = (ScoreCollection)bf.Deserialize(file);
-            file.Close();
-            return collection;
+            using (FileStream file = File.Open(FILE_PATH, FileMode.Open))
+            {
+                ScoreCollection collection = (ScoreCollection)bf.Deserialize(file);
+                return collection;
+            }
         }
         return null;
     }
@@ -74,10 +85,11 @@ public class PersistenceManager
         if (File.Exists(FILE_PATH))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(FILE_PATH, FileMode.Open);
-            ScoreCollection collection = (ScoreCollection)bf.Deserialize(file);
-            file.Close();
-            return collection != null && collection.list.Count > 0;
+            using (FileStream file = File.Open(FILE_PATH, FileMode.Open))
+            {
+                ScoreCollection collection = (ScoreCollection)bf.Deserialize(file);
+                return collection != null && collection.list.Count > 0;
+            }
         }
         return false;
     }
