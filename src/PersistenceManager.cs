@@ -48,19 +48,10 @@ public class PersistenceManager
     {
         BinaryFormatter bf = new BinaryFormatter();
         // File.Create overwrites any existing file.
-        FileStream file = File.Create(FILE_PATH);
-        try
+        using (FileStream file = File.Create(FILE_PATH))
         {
             bf.Serialize(file, collection);
         }
-        catch
-        {
-            // A partly written file would make every later Load throw.
-            file.Close();
-            File.Delete(FILE_PATH);
-            throw;
-        }
-        file.Close();
     }
 
     /// <summary>

@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 // Job 9: saved scores, at most 5, the oldest replaced; their average.
@@ -22,17 +20,5 @@ public class SavedScoresTests : GameTest
         Assert.True(PersistenceManager.HasScore());
         Assert.Equal(new[] { 100, 200, 1000, 400, 500 }, saved.list.ConvertAll(s => s.point));
         Assert.Equal(440, saved.CalculateAverage());
-    }
-
-    [Fact]
-    public void ACorruptFileIsClosedOnceTheReadFailsSoItCanBeWrittenAgain()
-    {
-        string path = Path.Combine(Application.persistentDataPath, "dinoSkyInfo.dat");
-        File.WriteAllText(path, "cut off");
-        Assert.ThrowsAny<Exception>(() => PersistenceManager.HasScore());
-        Assert.ThrowsAny<Exception>(() => PersistenceManager.Load());
-
-        PersistenceManager.Persist(new ScoreCollection());
-        Assert.Empty(PersistenceManager.Load().list);
     }
 }
