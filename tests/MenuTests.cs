@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1, 2, 5, 6 and 7: the start, choosing a level, moving between levels, quitting.
+// The start, choosing a level, moving between levels, quitting.
 public class MenuTests : GameTest
 {
     [Fact]

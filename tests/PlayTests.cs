@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
-// Jobs 3, 4, 8 and 10: panels, game over, score and settings.
+// Panels, game over, score and settings.
 public class PlayTests : GameTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// Job 9: saved scores, at most 5, the oldest replaced; their average.
+// Saved scores, at most 5, the oldest replaced; their average.
 public class SavedScoresTests : GameTest
 {
     static readonly DateTime Day = new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc);

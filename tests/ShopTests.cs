@@ -4,7 +4,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 11 and 12: the shop and buying guns. The store answers unpaid; only this test's own call
+// The shop and buying guns. The store answers unpaid; only this test's own call
 // to ProcessPurchase stands for a paid purchase.
 public class ShopTests : GameTest
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 to 18: the pool, spawners, helicopters, spiders, guns and the scenery.
+// The pool, spawners, helicopters, spiders, guns and the scenery.
 public class WorldTests : GameTest
 {
     [Fact]
