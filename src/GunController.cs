@@ -13,7 +13,7 @@ public class GunController : MonoBehaviour
 
 	void Spawn () {	
 		if (Time.timeScale != 0) {
-			GameObject newBullet =  Instantiate (ball, transform.position, transform.rotation) as GameObject;
+			GameObject newBullet =  Instantiate (ball, transform.position, transform.rotation);
 			newBullet.GetComponent<Rigidbody> ().AddForce (transform.forward * speed);
 			Destroy (newBullet, duration);
 		}

@@ -38,7 +38,7 @@ public class ObjectPooler : MonoBehaviour {
             pooledObjects[i] = new List<GameObject>();
             for (int j = 0; j < amountToBuffer[i]; j++)
             {
-                GameObject obj = Instantiate(objectPrefabs[i]) as GameObject;
+                GameObject obj = Instantiate(objectPrefabs[i]);
 
                 // Instantiate adds a "(Clone)" suffix to the name. Restoring the prefab name lets
                 // PoolObject match the copy.
@@ -126,7 +126,7 @@ public class ObjectPooler : MonoBehaviour {
 					
                     if (willGrow)
                     {
-                        GameObject obj = Instantiate(objectPrefabs[i]) as GameObject;
+                        GameObject obj = Instantiate(objectPrefabs[i]);
                         obj.SetActive(false);
                         pooledObjects[i].Add(obj);
                         objectCount++;
@@ -136,7 +136,7 @@ public class ObjectPooler : MonoBehaviour {
                 else
                 {
                     // An empty list always grows, whatever willGrow says.
-                    GameObject obj1 = Instantiate(objectPrefabs[i]) as GameObject;
+                    GameObject obj1 = Instantiate(objectPrefabs[i]);
                     obj1.SetActive(false);
                     pooledObjects[i].Add(obj1);
                     objectCount++;
