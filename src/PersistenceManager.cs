@@ -64,8 +64,7 @@ public class PersistenceManager
             BinaryFormatter bf = new BinaryFormatter();
             using (FileStream file = File.Open(FILE_PATH, FileMode.Open))
             {
-                ScoreCollection collection = (ScoreCollection)bf.Deserialize(file);
-                return collection;
+                return (ScoreCollection)bf.Deserialize(file);
             }
         }
         return null;

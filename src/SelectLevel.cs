@@ -71,8 +71,7 @@ public class SelectLevel : MonoBehaviour {
 
     public void LoadNextScene()
     {
-        int current = SceneManager.GetActiveScene().buildIndex;
-        int nextLevel = ++current;
+        int nextLevel = SceneManager.GetActiveScene().buildIndex + 1;
         // Build indexes after 9 wrap back to 2, so the level after 9 is 2.
         if (nextLevel > 9)
         {
@@ -110,8 +109,7 @@ public class SelectLevel : MonoBehaviour {
 
         while (!ao.isDone)
         {
-            float progressn = Mathf.Clamp01(ao.progress / 0.9f);
-            slider.value = progressn;
+            slider.value = Mathf.Clamp01(ao.progress / 0.9f);
 
             if(Mathf.Approximately(ao.progress, 0.9f))
             {
