@@ -136,11 +136,11 @@ public class ObjectPooler : MonoBehaviour {
                 else
                 {
                     // An empty list always grows, whatever willGrow says.
-                    GameObject obj1 = Instantiate(objectPrefabs[i]);
-                    obj1.SetActive(false);
-                    pooledObjects[i].Add(obj1);
+                    GameObject obj = Instantiate(objectPrefabs[i]);
+                    obj.SetActive(false);
+                    pooledObjects[i].Add(obj);
                     objectCount++;
-                    return obj1;
+                    return obj;
                 }
                 break;// break for-cikis noktasi
             }

@@ -16,27 +16,27 @@ public class UIAdjuster : MonoBehaviour
 	int distanceFromTop;
 
 	void Awake(){
-		RectTransform rt = healthUIGameObj.GetComponent<RectTransform>(); 
-		RectTransform rt2 =scoreTextGameObj.GetComponent<RectTransform>(); 
-		RectTransform rt3 =taskText1GameObj.GetComponent<RectTransform>(); 
-		RectTransform rt4 =taskText2GameObj.GetComponent<RectTransform>(); 
+		RectTransform healthUIRect = healthUIGameObj.GetComponent<RectTransform>(); 
+		RectTransform scoreTextRect =scoreTextGameObj.GetComponent<RectTransform>(); 
+		RectTransform taskText1Rect =taskText1GameObj.GetComponent<RectTransform>(); 
+		RectTransform taskText2Rect =taskText2GameObj.GetComponent<RectTransform>(); 
 
-		RectTransform rt5 = imageMeatGameObj.GetComponent<RectTransform>(); 
-		RectTransform rt6 = imageStarGameObj.GetComponent<RectTransform>(); 
-		RectTransform rt7 = imageSnowflakeGameObj.GetComponent<RectTransform>(); 
+		RectTransform imageMeatRect = imageMeatGameObj.GetComponent<RectTransform>(); 
+		RectTransform imageStarRect = imageStarGameObj.GetComponent<RectTransform>(); 
+		RectTransform imageSnowflakeRect = imageSnowflakeGameObj.GetComponent<RectTransform>(); 
 
 		screenHeight = Screen.height;
 		distanceFromTop = (2*screenHeight)/16;
 
-		rt2.anchoredPosition = new Vector2 (rt2.anchoredPosition.x,-distanceFromTop);
-		rt.anchoredPosition = new Vector2 (rt.anchoredPosition.x,-distanceFromTop);
-		rt3.anchoredPosition =new Vector2 (rt3.anchoredPosition.x,-distanceFromTop);
+		scoreTextRect.anchoredPosition = new Vector2 (scoreTextRect.anchoredPosition.x,-distanceFromTop);
+		healthUIRect.anchoredPosition = new Vector2 (healthUIRect.anchoredPosition.x,-distanceFromTop);
+		taskText1Rect.anchoredPosition =new Vector2 (taskText1Rect.anchoredPosition.x,-distanceFromTop);
 
-		rt4.anchoredPosition = new Vector2 (rt4.anchoredPosition.x,-distanceFromTop-70);
+		taskText2Rect.anchoredPosition = new Vector2 (taskText2Rect.anchoredPosition.x,-distanceFromTop-70);
 
-		AdjustImageAnchoredPosition(rt5);
-		AdjustImageAnchoredPosition(rt6);
-		AdjustImageAnchoredPosition(rt7);
+		AdjustImageAnchoredPosition(imageMeatRect);
+		AdjustImageAnchoredPosition(imageStarRect);
+		AdjustImageAnchoredPosition(imageSnowflakeRect);
 	}
 
 	void AdjustImageAnchoredPosition(RectTransform rt){
