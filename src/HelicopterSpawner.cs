@@ -41,7 +41,7 @@ public class HelicopterSpawner : MonoBehaviour
 	void OnTriggerEnter(Collider other){
 		if (other.gameObject.CompareTag ("Player")) {	
 			StopSpawner ();
-			DisableAllChidren ();
+			DisableAllChildren ();
 			GetComponent<HelicopterSpawner> ().enabled = false;
 		}
 	}
@@ -50,7 +50,7 @@ public class HelicopterSpawner : MonoBehaviour
 		CancelInvoke ("Spawn");
 	}
 
-	void DisableAllChidren(){		
+	void DisableAllChildren(){		
 		for(int i = 0; i < transform.childCount; i++)
 		{
 			transform.GetChild (i).gameObject.SetActive (false);       

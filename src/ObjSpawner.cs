@@ -44,7 +44,7 @@ public class ObjSpawner : MonoBehaviour
         {
             // Disabling a component does not cancel its Invoke calls, so they are cancelled first.
             StopSpawner();
-            DisableAllChidren();
+            DisableAllChildren();
             GetComponent<ObjSpawner>().enabled = false;
         }
     }
@@ -61,7 +61,7 @@ public class ObjSpawner : MonoBehaviour
     /// Spawned objects are children of the spawn points, so deactivating them frees them in the
     /// pool.
     /// </summary>
-    private void DisableAllChidren()
+    private void DisableAllChildren()
     {
         foreach (var item in spawnPoints)
         {

@@ -38,7 +38,7 @@ public class Purchaser : MonoBehaviour,IStoreListener
 		}
 	}
 
-	public void DisablebuttonsForBoughtgGuns (){
+	public void DisableButtonsForBoughtGuns (){
 		for (int i = 0; i < 3; i++) {
 			if (PlayerPrefs.GetInt ("gun" + (i+1)) == 1) {
 				buyButtons [i].interactable = false;

@@ -23,7 +23,7 @@ public class ShopCanvasManager : MonoBehaviour {
 	public void OpenShop(GameObject shopCube){
 		shopCubeObj = shopCube;
 		purchaser.Initialize();
-		purchaser.DisablebuttonsForBoughtgGuns ();
+		purchaser.DisableButtonsForBoughtGuns ();
 		GetComponent<Canvas> ().enabled = true;
 	}
 }
