@@ -72,15 +72,7 @@ public class PersistenceManager
 
     public static bool HasScore()
     {
-        if (File.Exists(FILE_PATH))
-        {
-            BinaryFormatter bf = new BinaryFormatter();
-            using (FileStream file = File.Open(FILE_PATH, FileMode.Open))
-            {
-                ScoreCollection collection = (ScoreCollection)bf.Deserialize(file);
-                return collection != null && collection.list.Count > 0;
-            }
-        }
-        return false;
+        ScoreCollection collection = Load();
+        return collection != null && collection.list.Count > 0;
     }
 }
